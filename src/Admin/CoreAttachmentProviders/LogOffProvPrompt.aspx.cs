@@ -1,0 +1,35 @@
+using System;
+using System.ComponentModel;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web;
+
+namespace Welririx.Admin.ContentManager
+{
+    public class LogOffProvPrompt : Welririx.UI.Web.Controls.Page
+    {
+        protected Welririx.UI.Web.Controls.Label Label1;
+        protected Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: This call is required by the ASP.NET Web Form Designer.
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+        }
+    }
+}
