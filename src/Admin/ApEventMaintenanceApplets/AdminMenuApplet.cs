@@ -18,7 +18,7 @@ namespace Welririx.Admin
     public override Result InitView()
     {
       Result result = Result.Success;
-      result += SetViewPage(PagePath + "/RebuildAllFormulaPrompt.aspx");
+      result += SetViewPage(PagePath + "/AdminMenu.aspx");
       return result;
     }
 
