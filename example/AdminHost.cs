@@ -16,7 +16,7 @@ namespace Welririx.Example
 {
   public class AdminHost : MarshalByRefObject
   {
-    public const string MenuMoniker = "Welririx.Admin.AdminMenuApplet";
+    private const string MenuMoniker = "Welririx.Admin.AdminMenuApplet";
     private readonly SessionStateItemCollection session = new SessionStateItemCollection();
     private string menuID = "", lastWindowID;
     private object lastDateTime;

@@ -15,7 +15,7 @@ namespace Welririx.Core
   {
     public static readonly Result Success = new Result(null);
 
-    public Result(string failure)
+    private Result(string failure)
     {
       Message = failure;
     }

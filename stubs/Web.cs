@@ -114,47 +114,34 @@ namespace Welririx.UI.Web
     }
   }
 
-  /// <summary>A command that the page sends to the browser.</summary>
+  /// <summary>A command that the page sends to the browser, as one readable line.</summary>
   public abstract class Command
   {
+    private readonly string text;
+
+    protected Command(string text)
+    {
+      this.text = text;
+    }
+
+    public override string ToString() => text;
   }
 
   public class CmdResetView : Command
   {
-    private readonly string viewPath, monikerName, instanceId;
-
     public CmdResetView(string viewPath, string monikerName, string instanceId)
-    {
-      this.viewPath = viewPath;
-      this.monikerName = monikerName;
-      this.instanceId = instanceId;
-    }
-
-    public override string ToString() => "show " + viewPath + " in window " + instanceId + " (" + monikerName + ")";
+      : base("show " + viewPath + " in window " + instanceId + " (" + monikerName + ")") { }
   }
 
   public class CmdRenderScript : Command
   {
-    public CmdRenderScript(string script)
-    {
-      Script = script;
-    }
-
-    public string Script { get; }
-
-    public override string ToString() => "run script " + Script;
+    public CmdRenderScript(string script) : base("run script " + script) { }
   }
 
   public class CmdOpenModalWindow : Command
   {
-    private readonly string text;
-
     public CmdOpenModalWindow(string path, int width, int height, string title)
-    {
-      text = "open modal window \"" + title + "\" " + width + "x" + height + " with " + path;
-    }
-
-    public override string ToString() => text;
+      : base("open modal window \"" + title + "\" " + width + "x" + height + " with " + path) { }
   }
 }
 
@@ -164,13 +151,7 @@ namespace Welririx.UI.Web.Events
   {
     public enum MessageBoxType { Unknown }
 
-    private readonly string text;
-
     public CmdShowMessageBox(string message, MessageBoxType type, int width, int height, bool modal, string title)
-    {
-      text = "show message box \"" + title + "\" " + width + "x" + height + ": " + message;
-    }
-
-    public override string ToString() => text;
+      : base("show message box \"" + title + "\" " + width + "x" + height + ": " + message) { }
   }
 }
