@@ -75,6 +75,7 @@ namespace Welririx.UI.Web
         applet = type == null ? new VisualApplet() : (VisualApplet)Activator.CreateInstance(type);
         appletID = (++lastInstanceId).ToString();
         applet.Context = new AppletContext { Moniker = new Moniker { MonikerName = moniker }, InstanceId = appletID };
+        applet.Page = page;
         instances[appletID] = applet;
         if (type == null)
           return result;
