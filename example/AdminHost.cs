@@ -26,11 +26,10 @@ namespace Welririx.Example
       session[SessionConstants.CurrentUser] = new AccessUser("admin", "Main");
     }
 
-    public static AdminHost Open()
-    {
-      string folder = Path.GetDirectoryName(Path.GetDirectoryName(new Uri(typeof(AdminHost).Assembly.CodeBase).LocalPath));
-      return (AdminHost)ApplicationHost.CreateApplicationHost(typeof(AdminHost), "/", folder);
-    }
+    /// <summary>The folder of the ASP.NET application: the one above the bin/ folder that holds this assembly.</summary>
+    public static string Folder => Path.GetDirectoryName(Path.GetDirectoryName(new Uri(typeof(AdminHost).Assembly.CodeBase).LocalPath));
+
+    public static AdminHost Open() => (AdminHost)ApplicationHost.CreateApplicationHost(typeof(AdminHost), "/", Folder);
 
     public override object InitializeLifetimeService() => null;
 
@@ -38,12 +37,12 @@ namespace Welririx.Example
     public string Start()
     {
       string homeID = "";
-      StringBuilder output = new StringBuilder();
-      string text = Send(ref homeID, "Welririx.Admin.AdminHomeApplet", "InitView", "", output);
+      string text = Send(ref homeID, "Welririx.Admin.AdminHomeApplet", "InitView", "");
+      StringBuilder output = new StringBuilder(text);
       foreach (Match addEvent in Regex.Matches(text, @"addEvent\(\s*'([^']*)',\s*'([^']*)',\s*'([^']*)'"))
       {
         string appletID = addEvent.Groups[1].Value;
-        Send(ref appletID, addEvent.Groups[2].Value, addEvent.Groups[3].Value, "", output);
+        output.Append(Send(ref appletID, addEvent.Groups[2].Value, addEvent.Groups[3].Value, ""));
         if (addEvent.Groups[2].Value == MenuMoniker)
           menuID = appletID;
       }
@@ -54,30 +53,29 @@ namespace Welririx.Example
     public string Click(string request)
     {
       string[] parts = request.Split(new[] { '?' }, 2);
-      StringBuilder output = new StringBuilder();
-      Send(ref menuID, MenuMoniker, parts[0], parts.Length > 1 ? parts[1] : "", output);
+      StringBuilder output = new StringBuilder(Send(ref menuID, MenuMoniker, parts[0], parts.Length > 1 ? parts[1] : ""));
       string windowID = (string)session[SessionConstants.LastRequestWindowID];
+      object dateTime = session[SessionConstants.LastRequestDateTime];
       if (windowID != lastWindowID)
         output.AppendLine("  session LastRequestWindowID: " + windowID + " (" + VisualApplet.Find(windowID).Context.Moniker.MonikerName + ")");
-      if (!Equals(session[SessionConstants.LastRequestDateTime], lastDateTime))
-        output.AppendLine("  session LastRequestDateTime: " + session[SessionConstants.LastRequestDateTime]);
+      if (!Equals(dateTime, lastDateTime))
+        output.AppendLine("  session LastRequestDateTime: " + dateTime);
       lastWindowID = windowID;
-      lastDateTime = session[SessionConstants.LastRequestDateTime];
+      lastDateTime = dateTime;
       return output.ToString();
     }
 
-    private string Send(ref string appletID, string moniker, string eventName, string form, StringBuilder output)
+    private string Send(ref string appletID, string moniker, string eventName, string form)
     {
-      int start = output.Length;
       HttpContext.Current = new HttpContext(new PostRequest(form, new StringWriter()));
       SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("example", session,
         new HttpStaticObjectsCollection(), 20, false, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
       Page page = new Page();
       Result result = VisualApplet.CallEventProc(ref appletID, moniker, eventName, null, null, page);
-      output.AppendLine(eventName + " to " + moniker + " (window " + appletID + "): " + result);
+      StringBuilder output = new StringBuilder().AppendLine(eventName + " to " + moniker + " (window " + appletID + "): " + result);
       foreach (Command command in page.Commands)
         output.AppendLine("  " + command);
-      return output.ToString(start, output.Length - start);
+      return output.ToString();
     }
 
     /// <summary>A request that posts the form values name=value&amp;...</summary>

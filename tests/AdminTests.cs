@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Welririx.Example;
 using Xunit;
@@ -30,7 +29,7 @@ namespace Welririx.Tests
     [Fact]
     public void RebuildAllFormulasCompilesAndReportsErrors()
     {
-      string formulas = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(new Uri(typeof(AdminHost).Assembly.CodeBase).LocalPath)), "Formulas");
+      string formulas = Path.Combine(AdminHost.Folder, "Formulas");
       Directory.CreateDirectory(Path.Combine(formulas, "Main", "Applets"));
       File.WriteAllText(Path.Combine(formulas, "Main", "Good.cs"), "public class Good { }");
       File.WriteAllText(Path.Combine(formulas, "Main", "Applets", "Broken.cs"), "public class Broken { int x = ; }");
