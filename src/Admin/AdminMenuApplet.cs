@@ -227,7 +227,7 @@ namespace Welririx.Admin
     {
       Result result = Result.Success;
       string providerName = CurrentUser.GetProvider().Name;
-      Welririx.Core.IRebuildFormulas rebuildFormulas = new Welririx.Core.RebuildFormulas(ServerApplication.Path, providerName, ((Welririx.Core.AccessControl.IAccessUserBase)((Welririx.Core.AccessControl.IAccessUser)Page.Session[SessionConstants.CurrentUser])).UserName);
+      Welririx.Core.IRebuildFormulas rebuildFormulas = new Welririx.Core.RebuildFormulas(ServerApplication.Path, providerName, ((Welririx.Core.AccessControl.IAccessUser)Page.Session[SessionConstants.CurrentUser]).UserName);
       if (rebuildFormulas != null)
       {
         string failedMsg = "";
